@@ -115,10 +115,10 @@ public sealed class BingoPowerupHolder : MonoBehaviour
     public void OnMouseDown()
     {
         var level = LevelController_Bingo.Inst();
-        // A tap during end of level skips ahead to stage 2.
+        // A tap during end of level finishes the round at once (goal state 1).
         if (level.state == LevelController_Bingo.State.EndOfLevel)
         {
-            level.SetGoalState(LevelController_Bingo.State.EndOfLevel_Stage2);
+            level.SetGoalState(1);
         }
     }
 

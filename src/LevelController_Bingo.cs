@@ -132,6 +132,7 @@ public class LevelController_Bingo : MonoBehaviour
 
     public enum State
     {
+        Init,
         Countdown,
         InPlay,
         EndOfLevel,
@@ -474,7 +475,7 @@ public class LevelController_Bingo : MonoBehaviour
     {
         BingoCardNumber foundCardNumber = null;
         // Only regular balls match card numbers. Other ball types always return null.
-        if (ball.type == BingoBall.Type.ball)
+        if (ball.type == BingoBall.Type.Number)
         {
             foundCardNumber = bingoCards[cardIndex].GetNumberByBallIndex(ball.ballNumberIndex);
         }
@@ -505,6 +506,7 @@ public class LevelController_Bingo : MonoBehaviour
     {
         int keyCount = 1;
         levelKeys += keyCount;
+        Instantiate(bingoCardXpPopupPrefab, pos, Quaternion.identity).InitFromController(keyCount);
         
         statCards.cards[1].StartEffect();
     }
@@ -513,6 +515,7 @@ public class LevelController_Bingo : MonoBehaviour
     {
         int puzzleCount = 1;
         levelPuzzlePieces += puzzleCount;
+        Instantiate(bingoCardXpPopupPrefab, pos, Quaternion.identity).InitFromController(puzzleCount);
         
         statCards.cards[3].StartEffect();
     }
@@ -668,6 +671,7 @@ public class LevelController_Bingo : MonoBehaviour
     public void GetInstantCashPickup(Vector3 pos)
     {
         this.levelCash += GlobalDatabase.GetAsset().bingoGlobalDatabase.CoinCollectAmt;
+        Instantiate(bingoCardXpPopupPrefab, pos, Quaternion.identity).InitFromController(GlobalDatabase.GetAsset().bingoGlobalDatabase.CoinCollectAmt);
         
         statCards.cards[2].StartEffect();
 

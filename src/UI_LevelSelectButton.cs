@@ -20,6 +20,7 @@ public class UI_LevelSelectButton : UI_Selectable_Base
     
     [SerializeField] public GameObject completedPrizeGO;
     [SerializeField] public GameObject topPartGO;
+    [SerializeField] public GameObject lockedGO;
 
     private bool isVisible;
     private int dauberIndex;
@@ -36,6 +37,11 @@ public class UI_LevelSelectButton : UI_Selectable_Base
     void Start()
     {
         isVisible = true;
+    }
+
+    public void SetLockedActive(bool isLocked)
+    {
+        lockedGO.SetActive(isLocked);
     }
 
     public void SetInteractable(bool interactable)

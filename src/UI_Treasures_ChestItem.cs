@@ -24,7 +24,7 @@ public class UI_Treasures_ChestItem : MonoBehaviour
 
     /// <summary>
     /// Runs one second after the open sound. Types other than Coins, PuzzlePieces and Treasure,
-    /// such as Nothing, get no sound name.
+    /// such as None, get no sound name.
     /// </summary>
     IEnumerator PlaySoundCR(TreasureReward type)
     {
@@ -70,7 +70,7 @@ public class UI_Treasures_ChestItem : MonoBehaviour
 
         closedGO.SetActive(false);
 
-        if (rewardItem.type != TreasureReward.Nothing)
+        if (rewardItem.type != TreasureReward.None)
         {
             openEmptyGO.SetActive(false);
             openHasTreasureGO.SetActive(true);
