@@ -17,6 +17,7 @@ namespace BingoHost
     public static class Commands
     {
         const BindingFlags Inst = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         // Runs one command line; returns what it printed, engine log lines included.
@@ -56,11 +57,18 @@ namespace BingoHost
             switch (parts[0])
             {
                 case "load":
+                    // Built with Awake/OnEnable done; Start runs in the next command's frame, so a
+                    // `set` can still change what Start reads.
                     SceneManager.LoadScene(Need(rest, "scene name"));
-                    EngineHost.Frame();
+                    EngineHost.LoadPendingScenes();
                     break;
                 case "click":
-                    EngineHost.Click(Find(Need(rest, "path")));
+                    var target = Find(Need(rest, "path"));
+                    if (!target.activeInHierarchy)
+                    {
+                        sb.AppendLine(rest + " is inactive: the click does nothing");
+                    }
+                    EngineHost.Click(target);
                     EngineHost.Frame();
                     break;
                 case "key":
@@ -89,11 +97,7 @@ namespace BingoHost
                     {
                         throw new ArgumentException("usage: inspect PATH COMPONENT");
                     }
-                    var comp = Comp(Find(args[0]), args[1]);
-                    foreach (var f in InspectorFields(comp.GetType()))
-                    {
-                        sb.AppendLine(f.Name + " = " + Format(f.GetValue(comp), 0));
-                    }
+                    Inspect(args[0], args[1], sb);
                     break;
                 case "set":
                     if (args.Length < 2)
@@ -108,6 +112,8 @@ namespace BingoHost
                         throw new ArgumentException("usage: call PATH COMPONENT.METHOD [ARGS]");
                     }
                     Call(args[0], args[1], args.Skip(2).ToArray(), sb);
+                    break;
+                case "quit":
                     break;
                 default:
                     throw new ArgumentException("unknown command '" + parts[0] + "' (load, click, key, wait, dump, inspect, set, call, quit)");
@@ -168,11 +174,8 @@ namespace BingoHost
             {
                 switch (c)
                 {
-                    case TextMeshPro tm:
+                    case TMP_Text tm:
                         line.Append(" \"" + Esc(tm.text) + "\"" + (tm.enabled ? "" : " (text off)"));
-                        break;
-                    case TextMeshProUGUI tu:
-                        line.Append(" \"" + Esc(tu.text) + "\"" + (tu.enabled ? "" : " (text off)"));
                         break;
                     case Image im:
                         line.Append(" image=" + Name(im.sprite) + (im.fillAmount < 1f ? " fill=" + im.fillAmount.ToString("0.##", Inv) : "") + (im.enabled ? "" : " (image off)"));
@@ -182,6 +185,8 @@ namespace BingoHost
                         break;
                     case RawImage ri:
                         line.Append(" texture=" + Name(ri.texture));
+                        var color = ri.material.GetTexture("_ColorTex");
+                        line.Append(color == null ? "" : " map=" + Name(color) + " alpha=" + Name(ri.material.GetTexture("_AlphaTex")));
                         break;
                     case Button bt:
                         line.Append(bt.interactable ? " [button]" : " [button, not interactable]");
@@ -194,12 +199,38 @@ namespace BingoHost
                         break;
                 }
             }
-            sb.AppendLine(line.ToString());
+            // Inactive children are named on their parent's line.
             var kids = Children(t).ToList();
-            foreach (var k in kids)
+            var off = kids.Where(k => !k.gameObject.activeSelf).GroupBy(k => k.name).Select(g => Ranges(g.Key, g.Select(k => Named(k, kids)).ToList())).ToList();
+            sb.AppendLine(line + (off.Count > 0 ? " (off: " + string.Join(", ", off) + ")" : ""));
+            foreach (var k in kids.Where(k => k.gameObject.activeSelf))
             {
                 Dump(k, path + "/" + Named(k, kids), depth + 1, sb);
             }
+        }
+
+        static bool IsA(Type t, string name) => t != null && (t.Name == name || t.FullName == name || IsA(t.BaseType, name));
+
+        // "Ball[0]", "Ball[1]", "Ball[2]", "Ball[5]" -> "Ball[0-2,5]".
+        static string Ranges(string name, List<string> named)
+        {
+            if (named.Count < 2 || !named[0].EndsWith("]"))
+            {
+                return string.Join(", ", named);
+            }
+            var ids = named.Select(n => int.Parse(n.Substring(name.Length + 1, n.Length - name.Length - 2))).ToList();
+            var parts = new List<string>();
+            for (int i = 0; i < ids.Count; i++)
+            {
+                int j = i;
+                while (j + 1 < ids.Count && ids[j + 1] == ids[j] + 1)
+                {
+                    j++;
+                }
+                parts.Add(j > i ? ids[i] + "-" + ids[j] : ids[i].ToString());
+                i = j;
+            }
+            return name + "[" + string.Join(",", parts) + "]";
         }
 
         static string Esc(string s) => (s ?? "").Replace("\n", "\\n");
@@ -208,7 +239,7 @@ namespace BingoHost
 
         static Component Comp(GameObject go, string type)
         {
-            return go.GetComponents<Component>().FirstOrDefault(c => c != null && (c.GetType().Name == type || c.GetType().FullName == type))
+            return go.GetComponents<Component>().FirstOrDefault(c => c != null && IsA(c.GetType(), type))
                 ?? throw new ArgumentException("no component " + type + " on " + go.name);
         }
 
@@ -223,46 +254,93 @@ namespace BingoHost
             return chain.SelectMany(c => c.GetFields(Inst)).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.Name.Contains("<"));
         }
 
-        static (Component, string) Member(string path, string compDotMember)
+        // PATH + "COMPONENT.a.b.member", or "-" + "Type.a.b.member" for a game class's statics:
+        // the object holding the member (null for statics), its type, and the member's name.
+        static (object, Type, string) Member(string path, string spec)
         {
-            int dot = compDotMember.LastIndexOf('.');
-            if (dot <= 0)
+            var names = spec.Split('.');
+            object target = null;
+            Type type;
+            if (path == "-")
             {
-                throw new ArgumentException("expected COMPONENT.MEMBER, got '" + compDotMember + "'");
+                type = typeof(GameVars).Assembly.GetTypes().FirstOrDefault(t => t.Name == names[0]) ?? throw new ArgumentException("no class " + names[0]);
             }
-            return (Comp(Find(path), compDotMember.Substring(0, dot)), compDotMember.Substring(dot + 1));
+            else
+            {
+                target = Comp(Find(path), names[0]);
+                type = target.GetType();
+            }
+            for (int i = 1; i < names.Length - 1; i++)
+            {
+                target = Value(target, type, names[i]);
+                type = target?.GetType() ?? throw new ArgumentException(names[i] + " is null");
+            }
+            return (target, type, names.Length > 1 ? names[names.Length - 1] : null);
         }
 
-        static void Set(string path, string compField, string value, StringBuilder sb)
+        static object Value(object target, Type type, string name)
         {
-            var (comp, name) = Member(path, compField);
-            var f = SceneKit.Field(comp.GetType(), name);
+            var f = SceneKit.Field(type, name);
             if (f != null)
             {
-                f.SetValue(comp, Parse(value, f.FieldType));
-                sb.AppendLine(name + " = " + Format(f.GetValue(comp), 0));
-                return;
+                return f.GetValue(target);
             }
-            var p = comp.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-                ?? throw new ArgumentException("no field " + name + " on " + comp.GetType().Name);
-            p.SetValue(comp, Parse(value, p.PropertyType));
-            sb.AppendLine(name + " = " + Format(p.GetValue(comp), 0));
+            var p = type.GetProperty(name, All) ?? throw new ArgumentException("no member " + name + " on " + type.Name);
+            return p.GetValue(target);
         }
 
-        static void Call(string path, string compMethod, string[] args, StringBuilder sb)
+        static void Inspect(string path, string spec, StringBuilder sb)
         {
-            var (comp, name) = Member(path, compMethod);
-            MethodInfo m = null;
-            for (var t = comp.GetType(); t != null && m == null; t = t.BaseType)
+            var (target, type, name) = Member(path, spec);
+            if (name != null)
             {
-                m = t.GetMethods(Inst).FirstOrDefault(x => x.Name == name && (x.GetParameters().Length == args.Length || (x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(string))));
+                target = Value(target, type, name);
+                type = target?.GetType();
+            }
+            if (target is Transform tr)
+            {
+                sb.AppendLine("localPosition = " + tr.localPosition + "\nlocalEulerAngles = " + tr.localEulerAngles + "\nlocalScale = " + tr.localScale);
+            }
+            // A graphic's mesh as last built (FlagImage waves its grid): vertex count and first vertex.
+            if (target is Graphic g && SceneKit.Field(typeof(Graphic), "meshStream")?.GetValue(g) is List<UIVertex> mesh && mesh.Count > 0)
+            {
+                sb.AppendLine("mesh = " + mesh.Count + " vertices, first at " + mesh[0].position);
+            }
+            var fields = target == null && type != null ? type.GetFields(BindingFlags.Public | BindingFlags.Static) : InspectorFields(type);
+            foreach (var f in fields)
+            {
+                sb.AppendLine(f.Name + " = " + Format(f.GetValue(target), 0));
+            }
+        }
+
+        static void Set(string path, string spec, string value, StringBuilder sb)
+        {
+            var (target, type, name) = Member(path, spec);
+            var f = SceneKit.Field(type, name);
+            if (f != null)
+            {
+                f.SetValue(target, Parse(value, f.FieldType));
+            }
+            else
+            {
+                var p = type.GetProperty(name, All) ?? throw new ArgumentException("no field " + name + " on " + type.Name);
+                p.SetValue(target, Parse(value, p.PropertyType));
+            }
+            sb.AppendLine(name + " = " + Format(Value(target, type, name), 0));
+        }
+
+        static void Call(string path, string spec, string[] args, StringBuilder sb)
+        {
+            var (target, type, name) = Member(path, spec);
+            MethodInfo m = null;
+            for (var t = type; t != null && m == null; t = t.BaseType)
+            {
+                m = t.GetMethods(All | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && (x.GetParameters().Length == args.Length || (x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(string))));
             }
             object result;
             if (m == null)
             {
-                var p = comp.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-                    ?? throw new ArgumentException("no method " + name + " on " + comp.GetType().Name);
-                result = p.GetValue(comp);
+                result = Value(target, type, name);
             }
             else
             {
@@ -270,12 +348,12 @@ namespace BingoHost
                 var values = ps.Length == 1 && ps[0].ParameterType == typeof(string)
                     ? new object[] { string.Join(" ", args) }
                     : ps.Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
-                result = m.Invoke(comp, values);
+                result = m.Invoke(target, values);
                 if (m.ReturnType == typeof(void))
                 {
                     return;
                 }
-                if (result is IEnumerator routine && comp is MonoBehaviour mb)
+                if (result is IEnumerator routine && target is MonoBehaviour mb)
                 {
                     mb.StartCoroutine(routine);
                     sb.AppendLine("started coroutine " + name);

@@ -24,8 +24,6 @@ namespace BingoHost
             return go;
         }
 
-        public static GameObject Obj(string name, GameObject parent) => Obj(name, parent == null ? null : parent.transform);
-
         public static T Add<T>(GameObject go) where T : Component => go.AddComponent<T>();
 
         // Adds T on a new child object named name.
@@ -52,6 +50,7 @@ namespace BingoHost
             return target;
         }
 
+        // Reads a field (any access level, searching base types).
         public static object Get(object target, string field)
         {
             var f = Field(target.GetType(), field) ?? throw new MissingFieldException(target.GetType().Name, field);
@@ -102,13 +101,6 @@ namespace BingoHost
             return s;
         }
 
-        public static Texture2D Tex(string name)
-        {
-            var t = new Texture2D(2, 2);
-            t.name = name;
-            return t;
-        }
-
         // A one-second blank clip.
         public static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
 
@@ -150,15 +142,11 @@ namespace BingoHost
             return t;
         }
 
-        // A Button with an Image (sprite named after it) and optionally a TMP label child "Text".
-        public static Button Btn(string name, Transform parent, string label = null)
+        // A Button with an Image whose sprite is named after it.
+        public static Button Btn(string name, Transform parent)
         {
             var b = Add<Button>(name, parent);
             Add<Image>(b.gameObject).sprite = Sprite(name);
-            if (label != null)
-            {
-                Ugui("Text", b.transform, label);
-            }
             return b;
         }
 

@@ -1,25 +1,12 @@
-// Stand-in for the in-app purchase store: not initialized here, so nothing is ever bought.
-using System.Collections.Generic;
+// Stand-in for the in-app purchase store (billing is not rebuilt): it is never initialized here, so
+// nothing is ever bought. Only a test's own call may set purchasingInitialized.
 using UnityEngine;
 
 public sealed class IAP
 {
     private static readonly IAP instance = new IAP();
 
-    /// <summary>
-    /// False: the store never initializes here. Only a test's own call may set it.
-    /// </summary>
     public static bool purchasingInitialized;
-
-    /// <summary>
-    /// The store's catalogue: the price it reports for each product the game sells.
-    /// </summary>
-    private static readonly Dictionary<string, string> prices = new Dictionary<string, string>
-    {
-        { "buy_coins", "$0.99" },
-        { "quest_pack_1", "$1.99" },
-        { "remove_ads", "$2.99" },
-    };
 
     public static IAP Inst()
     {
@@ -27,39 +14,18 @@ public sealed class IAP
     }
 
     /// <summary>
-    /// Empty while the store is not initialized, as no product details have arrived.
+    /// Empty: no product details ever arrive from a store here.
     /// </summary>
     public static string GetPriceString(string id)
     {
-        return purchasingInitialized ? prices[id] : "";
+        return "";
     }
 
     /// <summary>
-    /// Grants the product when the store is initialized; otherwise the purchase fails and nothing changes.
+    /// There is no store to pay: the attempt is logged and nothing is granted.
     /// </summary>
     public void BuyProductID(string id)
     {
-        if (!purchasingInitialized)
-        {
-            EngineHost.Log("iap: BuyProductID " + id + " failed: purchasing not initialized");
-            return;
-        }
-
-        EngineHost.Log("iap: bought " + id);
-        if (id == "buy_coins")
-        {
-            GameVars.AddCash(1000);
-        }
-        if (id == "quest_pack_1")
-        {
-            // Land 1 unlocks once land 0's token meter is full.
-            GameVars.bingo.saveState.landTokens[0] = 1000;
-        }
-        if (id == "remove_ads")
-        {
-            GameVars.bingo.saveState.adsRemoved = true;
-        }
-        SaveData.LocalSaveAll();
-        AppsFlyerController.SendPurchaseEvent(id, prices[id], "USD");
+        EngineHost.Log("iap: BuyProductID " + id + (purchasingInitialized ? ": no store to pay, nothing bought" : ": purchasing not initialized, nothing bought"));
     }
 }

@@ -84,7 +84,7 @@ namespace UnityEngine
         // Frames of 1/60 s until that much real time has passed.
         public static void Advance(float seconds)
         {
-            int frames = (int)Math.Ceiling(seconds * 60.0 - 1e-6);
+            int frames = (int)Math.Ceiling(seconds * 60.0 - 1e-3);
             for (int i = 0; i < frames; i++)
             {
                 Frame();

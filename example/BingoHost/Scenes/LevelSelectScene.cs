@@ -22,17 +22,19 @@ namespace BingoHost
             Add<RectTransform>(scroll.gameObject).sizeDelta = new Vector2(1080, 1920);
             var content = Obj("Content", scroll.transform);
             scroll.content = Add<RectTransform>(content);
-            scroll.content.sizeDelta = new Vector2(1080, Maps * 950);
+            scroll.content.sizeDelta = new Vector2(1080, Maps * 1100);
             var maps = new List<LevelSelectSingleMap>();
+            var mapMaterial = new Material(Shader.Find("UI/LevelMap")) { name = "LevelMapMaterial" };
             for (int m = 0; m < Maps; m++)
             {
                 var map = Add<LevelSelectSingleMap>("Map", content.transform);
-                map.transform.localPosition = new Vector3(0, (Maps - 1 - m) * 950, 0);
+                map.transform.localPosition = new Vector3(0, (Maps - 1 - m) * 1100, 0);
                 map.backgroundRawImage = Add<RawImage>("Background", map.transform);
+                map.backgroundRawImage.material = mapMaterial;
                 map.levelGroup = new UI_SelectionGroup();
                 for (int i = 0; i < LevelsPerMap; i++)
                 {
-                    map.levelGroup.AddItem(LevelButton(map.transform, 100 + 85 * i));
+                    map.levelGroup.AddItem(LevelButton(map.transform, 100 + 100 * i));
                 }
                 maps.Add(map);
             }
@@ -165,7 +167,7 @@ namespace BingoHost
 
         static void Decorations(Transform parent, GameObject content)
         {
-            var deco = Obj("Decorations", parent);
+            var deco = MenuScenes.Decorations(parent);
             var panel = Obj("MapPanel", deco.transform);
             var scroller = Add<MapScroller>(Img("MapClouds", panel.transform, "map_clouds").gameObject);
             Set(scroller, "scrollSpeed", 60f);
@@ -174,7 +176,6 @@ namespace BingoHost
             Set(par, "yAxis", true);
             Set(par, "scaler", 0.5f);
             Set(par, "otherObject", content);
-            MenuScenes.Decorations(deco.transform);
 
             var lotto = Add<LottoCard>("LottoCard", deco.transform);
             var card = Spr("Card", lotto.transform, "lotto_card");

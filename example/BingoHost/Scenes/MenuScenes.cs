@@ -47,7 +47,7 @@ namespace BingoHost
         }
 
         // Clouds drifting up, rays turning behind the title, a pulsing title and a bouncing ball.
-        public static void Decorations(Transform parent)
+        public static GameObject Decorations(Transform parent)
         {
             var deco = Obj("Decorations", parent);
             for (int i = 0; i < 2; i++)
@@ -60,6 +60,7 @@ namespace BingoHost
             var title = Img("Logo", deco.transform, "logo");
             Set(Set(Add<ScaleAnimator>(title.gameObject), "speed", 2f), "scaler", 0.05f);
             Add<BallBouncer>(Img("BouncingBall", deco.transform, "ball_bounce").gameObject);
+            return deco;
         }
 
         static void Wheel()
@@ -137,13 +138,17 @@ namespace BingoHost
             Set(screen, "powerupIcons", slots);
             LuckyCharm(root.transform);
             var help = Obj("PowerupHelp", root.transform);
+            // One entry a powerup type: icon, translated name, how often the slot picks it.
             for (int i = 0; i < 6; i++)
             {
+                var p = GlobalDatabase.GetAsset().powerupDatabase.GetItem(i);
                 var item = Add<UI_Powerup_HelpBoxItem>("Item", help.transform);
                 Set(item, "index", i);
-                Set(item, "iconImage", Img("Icon", item.transform, "powerup_" + i));
-                Set(item, "nameText", Ugui("Name", item.transform));
-                Set(item, "freqText", Ugui("Frequency", item.transform));
+                var icon = Add<Image>("Icon", item.transform);
+                icon.sprite = p.GetUiLargeSprite();
+                Set(item, "iconImage", icon);
+                Set(item, "nameText", Label("Name", item.transform, "loctxt_powerup_" + ((GameVars_Bingo.PowerupType)i).ToString().ToLowerInvariant()));
+                Set(item, "freqText", Ugui("Frequency", item.transform, "x" + p.frequency));
             }
             HelpButton(root.transform, HelpScreen.Powerups);
         }

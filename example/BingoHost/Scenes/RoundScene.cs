@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using static BingoHost.SceneKit;
 using static BingoHost.Scenes;
 
@@ -41,7 +39,7 @@ namespace BingoHost
             var root = Root("Round");
             var t = root.transform;
 
-            var cam = Add<Camera>("Main Camera", t);
+            var cam = Add<Camera>("Camera", t);
             cam.gameObject.tag = "MainCamera";
             cam.orthographic = true;
             cam.orthographicSize = 10f;
@@ -94,7 +92,7 @@ namespace BingoHost
             Set(scroll, "arrowSprite", Spr("Arrow", scroll.transform, "scroll_arrow"));
             Set(scroll, "cardHolderGO", strip);
             Set(scroll, "yPositions", new[] { 0f, -11.2f });
-            Set(scroll, "helpInfoGO", Tmp("ScrollHelp", scroll.transform, "Tap to see your other cards").gameObject);
+            Set(scroll, "helpInfoGO", Tmp("ScrollHelp", scroll.transform, "loctxt_scroll_cards").gameObject);
             lc.scrollController = scroll;
 
             lc.ballsHolder = BallsHolder(t);
@@ -125,7 +123,8 @@ namespace BingoHost
             lc.powerupParticleSystem = Spr("PowerupParticles", t, "fx_powerup").gameObject;
             lc.powerupParticleSystem.SetActive(false);
 
-            // Quick start (the round loaded directly): land 0, two-card path, 30 balls, three powerups.
+            // Quick start (the round loaded directly): land 0, two-card path, 30 balls, three powerups;
+            // autoplay (off) picks its own powerups by mode 2.
             Set(lc, "quickStart_numBalls", 30);
             Set(lc, "quickStart_numLandTokensPerCard", 3);
             Set(lc, "quickStart_powerupSelectMode", 2);
@@ -321,10 +320,9 @@ namespace BingoHost
             });
 
             popupPrefabs = new Card_BingoLinePopup[3];
-            string[] popupNames = { "LinePopup_Bingo", "LinePopup_DoubleBingo", "LinePopup_TripleBingo" };
-            for (int i = 0; i < 3; i++)
+                        for (int i = 0; i < 3; i++)
             {
-                string name = popupNames[i];
+                string name = "BingoPopup" + (i + 1);
                 popupPrefabs[i] = Prefab<Card_BingoLinePopup>(name, p =>
                 {
                     Spr("Banner", p.transform, name.ToLowerInvariant());
