@@ -603,7 +603,7 @@ public class LevelController_Bingo : MonoBehaviour
     {
         for (int i = 0; i < bingoCards.Count; i++)
         {
-            bingoCards[i].GetCentreNumber().SetDaubed(true, true);
+            bingoCards[i].GetCentreNumber().SetDaubed(true, true, true);
         }
     }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using BingoHost;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Bingo.Tests
@@ -82,6 +83,11 @@ namespace Bingo.Tests
             StartHost();
             var lc = Play();
             var cards = lc.bingoCards;
+            // The free centre is daubed on the first tick in play without ticking its box on the board.
+            var centre = cards[0].GetCentreNumber();
+            var box = (List<AllNumbersBoxItem>)SceneKit.Get(lc.allNumbersBox, "items");
+            Assert.True(centre.IsDaubed());
+            Assert.Equal(lc.ballsHolder.IsInRack(centre.cardNumberIndex), ((GameObject)SceneKit.Get(box[centre.cardNumberIndex], "enabledGO")).activeSelf);
             BingoCardNumber Called(BingoCard c) => c.GetAllNumbers().FirstOrDefault(n => !n.IsDaubed() && lc.ballsHolder.IsInRack(n.cardNumberIndex));
             void Press(int c, BingoCardNumber n) => Run($"click Round/Cards2/Card[{c}]/CardNumber(Clone)[{cards[c].GetAllNumbers().IndexOf(n)}]");
             for (int i = 0; i < 25 && (Called(cards[0]) == null || Called(cards[1]) == null); i++)
@@ -99,7 +105,8 @@ namespace Bingo.Tests
             Assert.True(r1.IsDaubed());
             Assert.Equal(daubs + 1, lc.levelDaubs);
 
-            // Four lines on card 0 that miss r0 (and, through the daubed centre, no fifth line).
+            // Four lines on card 0 that miss r0: its row's others, or its column's when r0 shares the
+            // centre's row (the daubed centre would otherwise close a column and the diagonals too).
             var nums = cards[0].GetAllNumbers();
             int at = nums.IndexOf(r0);
             bool byRow = at / 5 != 2;
@@ -135,11 +142,11 @@ namespace Bingo.Tests
             foreach (var picked in new[] { new[] { 0, 1, 2 }, new[] { 3, 4, 5 } })
             {
                 var lc = Play(picked);
-                for (int drawn = 1; drawn < 28; )
+                for (int drawn = 2; drawn <= 28; drawn++)
                 {
                     var before = PowerupState(lc);
                     Draw();
-                    drawn = lc.numBallsStartedWith - lc.numBallsRemaining;
+                    Assert.Equal(drawn, lc.numBallsStartedWith - lc.numBallsRemaining);
                     var expected = new int[9];
                     if (drawn % 7 == 0 && drawn / 7 <= picked.Length)
                     {
@@ -197,16 +204,15 @@ namespace Bingo.Tests
                 Run("click Round/PowerupHolder", "wait 0.1");
                 return tokens.Count;
             }
-            int got = Round(900);
-            Assert.InRange(got, 1, 99);
-            Assert.Equal(900 + got, s.landTokens[0]);
-            Assert.Equal(0, s.maxLandUnlocked);
-            Assert.False(LevelCompleteStats.unlockedNewLand);
-            Assert.Equal(got, Round(999));
-            Assert.Equal(1000, s.landTokens[0]);
-            Assert.Equal(1, s.maxLandUnlocked);
-            Assert.True(LevelCompleteStats.unlockedNewLand);
+            int k = 2 * GameVars_Bingo.NumLandTokensPerCard;
+            Assert.Equal(k, Round(999 - k));
+            Assert.Equal((999, 0, false), (s.landTokens[0], s.maxLandUnlocked, LevelCompleteStats.unlockedNewLand));
+            Assert.Equal(k, Round(1000 - k));
+            Assert.Equal((1000, 1, true), (s.landTokens[0], s.maxLandUnlocked, LevelCompleteStats.unlockedNewLand));
             Assert.Equal(0, Round(1000));
+            s.maxLandUnlocked = 0; // a save from before the unlock: 999 plus the round's tokens clamps
+            Assert.Equal(k, Round(999));
+            Assert.Equal((1000, 1), (s.landTokens[0], s.maxLandUnlocked));
             Run("load UI_LandSelection", "wait 0.1");
             Assert.False(Commands.Find("LandSelection/Lands/Land[1]/Lock").activeSelf);
         }
@@ -301,8 +307,9 @@ namespace Bingo.Tests
             var s = GameVars.bingo.saveState;
             s.numKeys = 7;
             Run("load UI_LevelOver", "wait 1.6");
-            var chests = Enumerable.Range(0, 6).Select(i => Find<UI_Treasures_ChestItem>($"LevelOver/Treasures/Chests/Chest[{i}]")).ToList();
-            void Open(int i) => Run($"click LevelOver/Treasures/Chests/Chest[{i}]");
+            const string Chest = "LevelOver/Treasures/Chests/Chest";
+            var chests = Enumerable.Range(0, 6).Select(i => Find<UI_Treasures_ChestItem>($"{Chest}[{i}]")).ToList();
+            void Open(int i) => Run($"click {Chest}[{i}]");
             Open(0);
             Open(0);
             Assert.Equal(6, s.numKeys);
@@ -312,10 +319,14 @@ namespace Bingo.Tests
             }
             Assert.Equal(1, s.numKeys);
             Assert.All(chests, c => Assert.True(c.isOpen));
-            // Six chests hold the six rewards once each: coins 50-100, 100-200, 200-500, pieces 1-3, 2-5, a treasure.
+            // Six chests hold the six rewards once each: three coin rolls, two piece rolls, a treasure.
+            var won = Enumerable.Range(0, 6).Select(i => (icon: Find<Image>($"{Chest}[{i}]/OpenFull/Icon").sprite.name,
+                amount: Find<TMPro.TextMeshProUGUI>($"{Chest}[{i}]/OpenFull/Amount").text)).ToList();
+            Assert.Equal(3, won.Count(w => w.icon == "reward_coins"));
+            Assert.Equal(2, won.Count(w => w.icon == "reward_pieces"));
+            Assert.Equal(s.cash, won.Where(w => w.icon == "reward_coins").Sum(w => int.Parse(w.amount)));
+            Assert.Equal(s.numPuzzlePiecesOwned, won.Where(w => w.icon == "reward_pieces").Sum(w => int.Parse(w.amount)));
             Assert.Equal(1, s.numTreasureOwned);
-            Assert.InRange(s.cash, 350, 800);
-            Assert.InRange(s.numPuzzlePiecesOwned, 3, 8);
             Run("wait 2.1");
             Assert.All(chests, c => Assert.False(c.isOpen));
             Assert.False(Commands.Find("LevelOver/Treasures/ButtonClose").activeSelf);
@@ -355,6 +366,7 @@ namespace Bingo.Tests
         {
             GameVars.bingo.saveState.cash = 5;
             SaveData.LocalSaveAll();
+            // An older save holding two keys: the rest keep their start values (call speed starts at 1).
             File.WriteAllText(Directory.GetFiles(saveDir).Single(), "{\"cash\":77,\"landTokens\":{\"def\":0,\"list\":[400]}}");
             GameVars.bingo = null;
             var s = GameVars.bingo.saveState;
