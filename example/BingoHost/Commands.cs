@@ -251,7 +251,7 @@ namespace BingoHost
             {
                 chain.Insert(0, t);
             }
-            return chain.SelectMany(c => c.GetFields(Inst)).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.Name.Contains("<"));
+            return chain.SelectMany(c => c.GetFields(Inst)).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.Name.Contains("<"));
         }
 
         // PATH + "COMPONENT.a.b.member", or "-" + "Type.a.b.member" for a game class's statics:
