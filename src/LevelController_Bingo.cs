@@ -626,7 +626,7 @@ public class LevelController_Bingo : MonoBehaviour
 
                 int index = TNRandom.RandBetweenInt(0, potentialNumbers.Count - 1);
 
-                potentialNumbers[index].SetDaubed(true, true);
+                potentialNumbers[index].SetDaubed(true, true, true);
                 numberGiven++;
             }
         }
@@ -1127,7 +1127,7 @@ public class LevelController_Bingo : MonoBehaviour
         }
         else
         {
-            save.saveState.maxLandUnlocked = GameVars.bingo.GetCurrentLand();
+            save.saveState.maxLandUnlocked = Mathf.Max(save.saveState.maxLandUnlocked, GameVars.bingo.GetCurrentLand());
         }
         
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
@@ -46,7 +47,7 @@ namespace UnityEngine
                 throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
             }
             object obj = type.IsValueType ? Activator.CreateInstance(type) : Activator.CreateInstance(type, true);
-            JsonConvert.PopulateObject(json, obj, settings);
+            Populate(json, obj);
             return obj;
         }
 
@@ -55,8 +56,26 @@ namespace UnityEngine
         {
             if (!string.IsNullOrEmpty(json))
             {
-                JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+                Populate(json, objectToOverwrite);
             }
+        }
+
+        // Like the engine, the whole text is checked first: bad text throws before any field is written.
+        static void Populate(string json, object obj)
+        {
+            try
+            {
+                JsonTextReader reader = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None };
+                JToken.ReadFrom(reader);
+                while (reader.Read())
+                {
+                }
+            }
+            catch (JsonException e)
+            {
+                throw new ArgumentException("JSON parse error: " + e.Message, e);
+            }
+            JsonConvert.PopulateObject(json, obj, settings);
         }
 
         // Fields only: public or [SerializeField], of serializable types; nested objects are filled in

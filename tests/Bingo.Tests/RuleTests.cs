@@ -142,6 +142,7 @@ namespace Bingo.Tests
             foreach (var picked in new[] { new[] { 0, 1, 2 }, new[] { 3, 4, 5 } })
             {
                 var lc = Play(picked);
+                var box = (List<AllNumbersBoxItem>)SceneKit.Get(lc.allNumbersBox, "items");
                 for (int drawn = 2; drawn <= 28; drawn++)
                 {
                     var before = PowerupState(lc);
@@ -161,6 +162,8 @@ namespace Bingo.Tests
                         }
                     }
                     Assert.Equal(expected, PowerupState(lc).Zip(before, (a, b) => a - b));
+                    // Free daubs were never called: the board ticks the drawn balls alone.
+                    Assert.Equal(drawn, box.Count(b => ((GameObject)SceneKit.Get(b, "enabledGO")).activeSelf));
                 }
             }
         }
@@ -209,7 +212,12 @@ namespace Bingo.Tests
             Assert.Equal((999, 0, false), (s.landTokens[0], s.maxLandUnlocked, LevelCompleteStats.unlockedNewLand));
             Assert.Equal(k, Round(1000 - k));
             Assert.Equal((1000, 1, true), (s.landTokens[0], s.maxLandUnlocked, LevelCompleteStats.unlockedNewLand));
-            Assert.Equal(0, Round(1000));
+            // Later land-0 rounds keep land 1 unlocked and unlock nothing again.
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(0, Round(1000));
+                Assert.Equal((1000, 1, false), (s.landTokens[0], s.maxLandUnlocked, LevelCompleteStats.unlockedNewLand));
+            }
             s.maxLandUnlocked = 0; // a save from before the unlock: 999 plus the round's tokens clamps
             Assert.Equal(k, Round(999));
             Assert.Equal((1000, 1), (s.landTokens[0], s.maxLandUnlocked));
@@ -373,6 +381,10 @@ namespace Bingo.Tests
             Assert.Equal(77, s.cash);
             Assert.Equal(400, s.landTokens[0]);
             Assert.Equal(1, s.currentCallSpeedIndex);
+            // A file cut off part way is refused whole: nothing of it is loaded.
+            File.WriteAllText(Directory.GetFiles(saveDir).Single(), "{\"cash\": 42, \"currentLanguage\": 2");
+            GameVars.bingo = null;
+            Assert.Equal((0, Localization_Language.English), (GameVars.bingo.saveState.cash, GameVars.bingo.saveState.currentLanguage));
             s.numKeys = 5;
             s.FromJson("{\"cash\":9}");
             Assert.Equal((9, 5, 400), (s.cash, s.numKeys, s.landTokens[0]));

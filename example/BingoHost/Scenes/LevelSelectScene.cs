@@ -70,10 +70,11 @@ namespace BingoHost
         {
             var b = Btn("Level", map);
             b.transform.localPosition = new Vector3(0, y, 0);
-            Add<ButtonAnimatorGame>(b.gameObject);
             var l = Add<UI_LevelSelectButton>(b.gameObject);
             l.button = b;
             l.innerGO = Obj("Inner", b.transform);
+            // The press dips the inner part; the button keeps its place on the map.
+            Set(Add<ButtonAnimatorGame>(b.gameObject), "optionalLinkedTransform", l.innerGO.transform);
             l.glowGO = Img("Glow", l.innerGO.transform, "level_glow").gameObject;
             l.topPartGO = Obj("Top", l.innerGO.transform);
             l.numberText = Ugui("Number", l.topPartGO.transform);

@@ -173,7 +173,8 @@ namespace BingoHost
             p.button = select;
             Add<ButtonAnimatorGame>(select.gameObject);
             p.buyGO = Obj("Buy", select.transform);
-            p.buyInfoText = Ugui("Info", p.buyGO.transform);
+            // Beside the buy panel, so "No swaps remaining" shows once the panel is hidden.
+            p.buyInfoText = Ugui("Info", select.transform);
             p.powerupPriceText = Ugui("Price", p.buyGO.transform);
             p.notEnoughCashGO = Label("NotEnoughCash", p.buyGO.transform, "loctxt_not_enough_cash").gameObject;
             var remaining = Obj("SwapsLeft", select.transform);
