@@ -57,13 +57,13 @@ public sealed class BallBouncer : MonoBehaviour
 		{
 			localPosition2 = new Vector3(rightWall, localPosition2.y, 0f);
 			directionX *= -1f;
-			spinSpeed = UnityEngine.Random.Range(1, 10);
+			spinSpeed = UnityEngine.Random.Range(-1, -10);
 		}
 		if (base.transform.localPosition.x < (float)leftWall)
 		{
 			localPosition2 = new Vector3(leftWall, localPosition2.y, 0f);
 			directionX *= -1f;
-			spinSpeed = UnityEngine.Random.Range(-1, -10);
+			spinSpeed = UnityEngine.Random.Range(1, 10);
 		}
 		if (base.transform.localPosition.y < (float)floor)
 		{

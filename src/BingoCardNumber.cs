@@ -313,7 +313,7 @@ public sealed class BingoCardNumber : MonoBehaviour
     if ((double) daubAlphaTimer >= (double) checkAlphaTimerMax)
       daubAlphaTimer = checkAlphaTimerMax;
     Color color = checkSpriteRenderer.color;
-    color.a = 1f;
+    color.a = TNUtils.ScaleTo(0.0f, 1f, 0.0f, checkAlphaTimerMax, daubAlphaTimer);
     checkSpriteRenderer.color = color;
   }
 

@@ -36,6 +36,10 @@ public sealed class ButtonAnimator : MonoBehaviour, IPointerDownHandler, IPointe
 
     public void SetHighlightMode()
     {
+        if (s1 != null)
+        {
+            s1.Kill();
+        }
         if (highlightMode == HighlightMode.WiggleFast)
         {
             s1 = DOTween.Sequence();
@@ -62,7 +66,7 @@ public sealed class ButtonAnimator : MonoBehaviour, IPointerDownHandler, IPointe
         }
         else if (highlightMode == HighlightMode.None)
         {
-            // Snaps the rotation back to zero at once, before the looping sequence is killed.
+            // Snaps the rotation back to zero at once; the looping sequence was killed above.
             t.DORotate(new Vector3(0, 0, 00), 0.0f);
             if (s1 != null)
             {

@@ -106,10 +106,10 @@ public sealed class PowerupSelected : MonoBehaviour
         UIHelper.AddButton(buttonSelect, SelectPressed, true);
 
         state = State.Initial;
+        numSwapsDone = 0;
         SetBlank();
         pickedPowerup = -1;
         buyGO.SetActive(true);
-        numSwapsDone = 0;
         UpdateRemainingSwaps();
     }
 

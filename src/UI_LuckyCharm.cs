@@ -31,8 +31,8 @@ public class UI_LuckyCharm : MonoBehaviour, ISuccessOrFailHandler
     
     void Start()
     {
-        UIHelper.AddButton(watchVideoButton, WatchVideoButtonPressed);
-        UIHelper.AddButton(useTreasureButton, UseTreasureButtonPressed);
+        UIHelper.AddButton(watchVideoButton, WatchVideoButtonPressed, true);
+        UIHelper.AddButton(useTreasureButton, UseTreasureButtonPressed, true);
 
         bool charmIsActive = GameVars.bingo.IsLuckyCharmActive();
         SetCharmActive(charmIsActive);
@@ -99,7 +99,7 @@ public class UI_LuckyCharm : MonoBehaviour, ISuccessOrFailHandler
     
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.T))
+        if (!SKUHelper.IsFinal() && Input.GetKeyDown(KeyCode.T))
         {	
             GameVars.bingo.saveState.numTreasureOwned++;
             Start();

@@ -20,7 +20,7 @@ public class UI_PicReveal : MonoBehaviour
     [SerializeField] private Button closeButton;
     [SerializeField] private Button applyAllButton;
 
-    private List<UI_PicReveal_JigsawPiece> pieces;
+    private List<UI_PicReveal_JigsawPiece> pieces = new List<UI_PicReveal_JigsawPiece>();
     private int width;
     
     void Start()
@@ -92,7 +92,7 @@ public class UI_PicReveal : MonoBehaviour
             show = true;
         }
 
-        if (GameVars.bingo.GetCurrentImageBeingRevealed() == 19)
+        if (GameVars.bingo.GetCurrentImageBeingRevealed() >= 19)
         {
             show = true;
         }

@@ -145,12 +145,13 @@ public class UI_WheelOfFortune : UI_Screen_Base, ISuccessOrFailHandler
         {
             angle += 80 * Time.deltaTime;
         }
-        if (Input.GetKey(KeyCode.R))
+        if (!SKUHelper.IsFinal() && Input.GetKey(KeyCode.R))
         {
             SetSpinActive(true);
             Reset();
         }
 
+        int lastSegment = currentSegment;
         if (state == 0)
         {
             angle += vel * Time.deltaTime;
@@ -174,12 +175,12 @@ public class UI_WheelOfFortune : UI_Screen_Base, ISuccessOrFailHandler
                 vel = 0;
                 state = 3;
 
+                CalculateSegment();
                 WheelStopped();
             }
         }
         wheelGO.transform.localRotation = Quaternion.Euler(0, 0, angle);
 
-        int lastSegment = currentSegment;
         CalculateSegment();
         // Ticks only after a spin starts, not during the idle drift.
         if(state != 0)

@@ -279,6 +279,9 @@ namespace Bingo.Tests
             Assert.Equal(0, GameVars.GetCash());
             Assert.Equal(3, slot.numSwapsDone);
             Assert.False(slot.button.interactable || slot.buyGO.activeSelf);
+            // The screen set up again starts each slot afresh at the first cost.
+            Run("call Powerups UI_Powerups.InitScreen");
+            Assert.Equal((0, "50"), (slot.numSwapsDone, slot.powerupPriceText.text));
         }
 
         [Fact]
@@ -287,8 +290,8 @@ namespace Bingo.Tests
             StartHost();
             Run("load pop_scene_wheeloffortune", "wait 0.1");
             var s = GameVars.bingo.saveState;
-            // Stops at an angle: the segment is read a frame before the stop. 30 degrees a segment,
-            // segment 0 centred on 0; the host's wheel: cash 100, treasure 1, bingo 1, ..., bingo 2 at 5.
+            // Stops at an angle: 30 degrees a segment, segment 0 centred on 0; the host's wheel: cash 100,
+            // treasure 1, bingo 1, ..., bingo 2 at 5.
             string Stop(int angle)
             {
                 Run("set Wheel UI_WheelOfFortune.vel 0", "set Wheel UI_WheelOfFortune.angle " + angle, "wait 0.02", "set Wheel UI_WheelOfFortune.state 2", "wait 0.02");
@@ -306,6 +309,9 @@ namespace Bingo.Tests
             var saved = new SaveState_GameVars();
             saved.FromJson(File.ReadAllText(Directory.GetFiles(saveDir).Single()));
             Assert.Equal(2, saved.numBingos_path4);
+            // The stop pays the segment its last step reaches: from 14.9 at 8 a second, past 15.
+            Run("set Wheel UI_WheelOfFortune.angle 14.9", "wait 0.02", "set Wheel UI_WheelOfFortune.vel 8", "set Wheel UI_WheelOfFortune.state 2", "wait 0.02");
+            Assert.Equal(("x1", 2), (Find<TMPro.TextMeshProUGUI>("Wheel/Popup/Amount").text, s.numTreasureOwned));
         }
 
         [Fact]
@@ -367,6 +373,17 @@ namespace Bingo.Tests
             Assert.Equal(0, saved.currentImageRevealedItems.Count);
             Run("wait 2.1");
             Assert.Equal(new bool[4], Revealed());
+
+            // The last picture (6 x 6) done with a piece left: close is offered, and a board opened
+            // again past it has no pieces for apply-all.
+            GameVars.bingo.SetCurrentImageBeingRevealed(19);
+            GameVars.bingo.GetCurrentImageRevealedItems().AddRange(Enumerable.Range(0, 35));
+            GameVars.bingo.saveState.numPuzzlePiecesOwned = 2;
+            Run("load UI_LevelOver", "wait 1.6", "click LevelOver/PicReveal/Grid/piece_5_5/Inner", "wait 2.1");
+            Assert.Equal(20, GameVars.bingo.GetCurrentImageBeingRevealed());
+            Assert.True(Commands.Find("LevelOver/PicReveal/ButtonClose").activeSelf);
+            Run("load UI_LevelOver", "wait 1.6", "call LevelOver/PicReveal UI_PicReveal.InitFromController");
+            Assert.DoesNotContain("error", Run("click LevelOver/PicReveal/ButtonApplyAll", "wait 0.1"));
         }
 
         [Fact]
