@@ -68,10 +68,6 @@ public sealed class ButtonAnimator : MonoBehaviour, IPointerDownHandler, IPointe
         {
             // Snaps the rotation back to zero at once; the looping sequence was killed above.
             t.DORotate(new Vector3(0, 0, 00), 0.0f);
-            if (s1 != null)
-            {
-                s1.Kill();
-            }
             s1 = null;
         }
     }
